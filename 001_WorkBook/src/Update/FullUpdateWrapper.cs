@@ -4,7 +4,6 @@ using WorkBook.SQL;
 using System.Diagnostics;
 using WorkBook.Access;
 using WorkBook;
-using WorkBook.Exceptions;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Threading;

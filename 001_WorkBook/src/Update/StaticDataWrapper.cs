@@ -21,7 +21,7 @@ namespace WorkBook.Update
         {
             string tempFilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), DefaultZipName);
 
-            if (!WorkBook.Update.Web.DownloadFile(url.AbsoluteUri, tempFilePath))
+            if (!WorkBook.Web.DownloadFile(url.AbsoluteUri, tempFilePath))
             {
                 throw new StaticDataWrapperOpenExecption(string.Format("Could not download file from: {0}", url.AbsoluteUri));
             }

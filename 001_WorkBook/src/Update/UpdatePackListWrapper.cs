@@ -139,7 +139,8 @@ namespace WorkBook.Update
                 Preview = 2,
                 Beta = 3,
                 Alpha = 4,
-                Abandoned = 5
+                Abandoned = 5,
+                RC = 6
             };
         }
 
