@@ -31,10 +31,9 @@ namespace WorkBook
             System.Collections.IDictionary environmentVariables = Environment.GetEnvironmentVariables();
             foreach (System.Collections.DictionaryEntry de in environmentVariables)
             {
-                // Keys are lowercased and Regex.Replace is case-sensitive here, so only lowercase
-                // tokens such as "%appdata%" are expanded. Names holding regex metacharacters are
-                // read as patterns, not literal text.
-                item = Regex.Replace(item, "%" + de.Key.ToString().ToLower() + "%", de.Value.ToString());
+                // Tokens match whatever their case, and names such as "ProgramFiles(x86)" are
+                // matched literally, not read as patterns.
+                item = Regex.Replace(item, "%" + Regex.Escape(de.Key.ToString()) + "%", de.Value.ToString(), RegexOptions.IgnoreCase);
             }
             return item;
         }

@@ -37,7 +37,9 @@ namespace WorkBook
             {
                 // Reads the first line and takes the part after the first dot, so "4.17.0" gives
                 // 17. A missing page, an empty file or a line without a dot all give 0.
-                return Convert.ToInt32(new StreamReader(new WebClient().OpenRead(string.Format("http://www.updates.example/update/{0}/frontend_version.txt", buildNo.ToString()))).ReadLine().Split('.')[1]);
+                // The reader is closed so the connection goes back to the pool.
+                using (StreamReader reader = new StreamReader(new WebClient().OpenRead(string.Format("http://www.updates.example/update/{0}/frontend_version.txt", buildNo.ToString()))))
+                    return Convert.ToInt32(reader.ReadLine().Split('.')[1]);
             }
             catch
             {
@@ -49,7 +51,8 @@ namespace WorkBook
             System.Net.WebClient wc = new WebClient();
             try
             {
-                return new StreamReader(wc.OpenRead(url)).ReadToEnd();
+                using (StreamReader reader = new StreamReader(wc.OpenRead(url)))
+                    return reader.ReadToEnd();
             }
             catch
             {
@@ -82,13 +85,13 @@ namespace WorkBook
                 }
                 catch { }
 
-            // Both true gives 1, first only gives 2, second only gives 3.
+            // Both true gives 1, first only (for all) gives 3, second only (other) gives 2.
             if (toAll && other)
                 return 1;
             if (toAll)
-                return 2;
-            if (other)
                 return 3;
+            if (other)
+                return 2;
             else return 0;
         }
     }
