@@ -342,7 +342,10 @@ class Session(object):
         self.load_functions()
         m = re.match(r'(?:\s*--[^\n]*\n)*\s*CREATE\s+(PROCEDURE|PROC|FUNCTION|VIEW|TRIGGER)\s+((?:\[?dbo\]?\s*\.\s*)?\[?\w+\]?)', sql, re.I)
         if m:
-            self.create_object(OBJECT_KINDS[m.group(1).upper()], parse_name(m.group(2)), re.sub(r'^(?:\s*--[^\n]*\n)*', '', sql).strip())
+            xtype = OBJECT_KINDS[m.group(1).upper()]
+            if xtype == 'FN' and re.search(r'\bRETURNS\s+(@\w+\s+)?TABLE\b', sql, re.I):
+                xtype = 'TF'
+            self.create_object(xtype, parse_name(m.group(2)), re.sub(r'^(?:\s*--[^\n]*\n)*', '', sql).strip())
             return self.results
         statements = split_statements(sql)
         pos = 0
