@@ -16,7 +16,6 @@ import re
 import socketserver
 import sqlite3
 import struct
-import sys
 import threading
 import uuid
 
