@@ -6,6 +6,9 @@ using Xunit;
 
 namespace WorkBook.Tests
 {
+    // In the stand-ins' collection, so it never runs beside FullUpdateWrapper, which extracts to the
+    // same temp folder.
+    [Collection("StandIns")]
     public class WebAccessWrapperTests
     {
         [Fact]
