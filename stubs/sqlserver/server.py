@@ -84,32 +84,29 @@ def split_code(sql):
     yield False, sql[pos:]
 
 
-def matching_paren(text, open_pos):
-    depth = 0
-    quoted = False
-    for i in range(open_pos, len(text)):
+def code_chars(text, start=0):
+    """Yields (position, character, parenthesis depth after it) outside string literals."""
+    depth, quoted = 0, False
+    for i in range(start, len(text)):
         c = text[i]
         if c == "'":
             quoted = not quoted
-        elif not quoted and c == '(':
-            depth += 1
-        elif not quoted and c == ')':
-            depth -= 1
-            if depth == 0:
-                return i
+        elif not quoted:
+            depth += {'(': 1, ')': -1}.get(c, 0)
+            yield i, c, depth
+
+
+def matching_paren(text, open_pos):
+    for i, c, depth in code_chars(text, open_pos):
+        if c == ')' and depth == 0:
+            return i
     raise SqlError(102, "Incorrect syntax near '('.")
 
 
 def top_level_split(text, sep=','):
-    parts, depth, quoted, start = [], 0, False, 0
-    for i, c in enumerate(text):
-        if c == "'":
-            quoted = not quoted
-        elif not quoted and c == '(':
-            depth += 1
-        elif not quoted and c == ')':
-            depth -= 1
-        elif not quoted and depth == 0 and c == sep:
+    parts, start = [], 0
+    for i, c, depth in code_chars(text):
+        if c == sep and depth == 0:
             parts.append(text[start:i])
             start = i + 1
     parts.append(text[start:])
@@ -768,7 +765,6 @@ class TdsHandler(socketserver.BaseRequestHandler):
         before = self.session.database
         if status & 0x18:
             # A pooled connection is handed out again: back to the login's database.
-            self.session.variables = {}
             out.append(env_change(18, b'\x00', b'\x00'))
             if self.session.database.lower() != self.login_database.lower():
                 self.session.use(self.login_database)
@@ -789,6 +785,7 @@ class TdsHandler(socketserver.BaseRequestHandler):
             results, error = self.session.results, e
         except Exception as e:
             results, error = self.session.results, SqlError(50000, str(e))
+        # Inside an RPC each statement ends with DONEINPROC, the call itself with DONEPROC.
         token = 0xFF if final == 0xFE else 0xFD
         if self.session.database != before:
             out.append(env_change(1, b_varchar(self.session.database), b_varchar(before)))
@@ -801,9 +798,7 @@ class TdsHandler(socketserver.BaseRequestHandler):
             out.append(error_token(error.number, str(error)))
         if final == 0xFE:
             out.append(b'\x79' + struct.pack('<i', 0))
-            out.append(done_token(0xFE, DONE_ERROR if error else 0, 0, 0))
-        else:
-            out.append(done_token(0xFD, DONE_ERROR if error else 0, 0, 0))
+        out.append(done_token(final, DONE_ERROR if error else 0, 0, 0))
         return b''.join(out)
 
     def read_rpc(self, reader):
