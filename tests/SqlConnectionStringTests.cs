@@ -40,5 +40,16 @@ namespace WorkBook.Tests
         {
             Assert.Equal(string.Empty, new SqlConnectionString(string.Empty).ConnectionString);
         }
+
+        [Fact]
+        public void HalfTypedGivesEmpty()
+        {
+            foreach (string typed in new string[] { "Se", "Server=srv;Datab" })
+            {
+                SqlConnectionString cs = new SqlConnectionString(typed);
+                Assert.Equal(string.Empty, cs.ConnectionString);
+                AssertFields(cs, "", "", "", "", false);
+            }
+        }
     }
 }

@@ -36,7 +36,15 @@ namespace WorkBook.SQL
             // The ODBC form quotes values with braces, e.g. Driver={SQL server}, which the
             // SqlClient rules do not read.
             DbConnectionStringBuilder builder = new DbConnectionStringBuilder(connectionString.IndexOf("driver", StringComparison.OrdinalIgnoreCase) >= 0);
-            builder.ConnectionString = connectionString;
+            try
+            {
+                builder.ConnectionString = connectionString;
+            }
+            catch (ArgumentException)
+            {
+                // Not (yet) a whole connection string, e.g. while it is being typed: empty, as for an empty string.
+                return;
+            }
 
             Server = Value(builder, "data source", "server", "address", "addr", "network address");
             Database = Value(builder, "initial catalog", "database");
