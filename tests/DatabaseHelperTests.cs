@@ -82,6 +82,9 @@ namespace WorkBook.Tests
             {
                 helper.RunSQLCode("CREATE TABLE Items (Name nvarchar(50))\r\nGO\r\nINSERT INTO Items VALUES (N'a')\r\nINSERT INTO Items VALUES (N'b')");
                 Assert.Equal(2, helper.RunSQLCodeScalar("INSERT INTO Items VALUES (N'c')\r\nGO\r\nSELECT COUNT(*) FROM Items WHERE Name <> 'c'"));
+                helper.RunSQLCode("INSERT INTO Items VALUES (N'd')\r\nGO\r\n");
+                Assert.Equal(3, helper.RunSQLCodeScalar("SELECT COUNT(*) FROM Items WHERE Name <> 'c'\r\nGO\r\n"));
+                Assert.Equal(4, helper.RunSQLCodeScalar<int>("SELECT COUNT(*) FROM Items\r\nGO\r\n"));
             }
         }
 

@@ -131,14 +131,24 @@ namespace WorkBook.Tests
             schema.Columns.Add(SchemaTableColumn.DataType, typeof(Type));
             schema.Columns.Add(SchemaTableColumn.ColumnSize, typeof(int));
             schema.Columns.Add(SchemaTableColumn.AllowDBNull, typeof(bool));
+            schema.Columns.Add(SchemaTableColumn.NumericPrecision, typeof(short));
+            schema.Columns.Add(SchemaTableColumn.NumericScale, typeof(short));
             schema.Rows.Add("Id", typeof(int), 4, false);
             schema.Rows.Add("Name", typeof(string), 50, true);
             schema.Rows.Add("Memo", typeof(string), 536870910, true);
             schema.Rows.Add("Created", typeof(DateTime), 8, true);
             schema.Rows.Add("Active", typeof(bool), 2, false);
+            schema.Rows.Add("Total", typeof(long), 8, false, 19, 255);
+            schema.Rows.Add("Price", typeof(decimal), 19, true, 18, 2);
+            schema.Rows.Add("Amount", typeof(decimal), 8, true, 19, 255);
+            schema.Rows.Add("Rate", typeof(double), 8, true, 15, 255);
+            schema.Rows.Add("Ratio", typeof(float), 4, true, 7, 255);
+            schema.Rows.Add("Key", typeof(Guid), 16, true, 255, 255);
+            schema.Rows.Add("Picture", typeof(byte[]), 1073741823, true, 255, 255);
 
             string nl = Environment.NewLine;
-            Assert.Equal("CREATE TABLE Target (" + nl + "[Id] int NOT NULL," + nl + "[Name] nvarchar(50) NULL," + nl + "[Memo] nvarchar(MAX) NULL," + nl + "[Created] datetime NULL," + nl + "[Active] bit NOT NULL)",
+            Assert.Equal("CREATE TABLE Target (" + nl + "[Id] int NOT NULL," + nl + "[Name] nvarchar(50) NULL," + nl + "[Memo] nvarchar(MAX) NULL," + nl + "[Created] datetime NULL," + nl + "[Active] bit NOT NULL," + nl
+                + "[Total] bigint NOT NULL," + nl + "[Price] decimal(18,2) NULL," + nl + "[Amount] money NULL," + nl + "[Rate] float NULL," + nl + "[Ratio] real NULL," + nl + "[Key] uniqueidentifier NULL," + nl + "[Picture] varbinary(MAX) NULL)",
                 CodeGenerator.ScriptTableCreate(schema, "Target"));
             Assert.StartsWith("CREATE TABLE Source (", CodeGenerator.ScriptTableCreate(schema, null));
         }

@@ -8,15 +8,16 @@ namespace WorkBook
         public static System.Drawing.Image SetImgOpacity(System.Drawing.Image imgPic, float imgOpac)
         {
             Bitmap bmpPic = new Bitmap(imgPic.Width, imgPic.Height);
-            Graphics gfxPic = Graphics.FromImage(bmpPic);
-            ColorMatrix cmxPic = new ColorMatrix();
-            cmxPic.Matrix33 = imgOpac;
+            using (Graphics gfxPic = Graphics.FromImage(bmpPic))
+            using (ImageAttributes ia = new ImageAttributes())
+            {
+                ColorMatrix cmxPic = new ColorMatrix();
+                cmxPic.Matrix33 = imgOpac;
 
-            ImageAttributes ia = new ImageAttributes();
-            ia.SetColorMatrix(cmxPic, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+                ia.SetColorMatrix(cmxPic, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-            gfxPic.DrawImage(imgPic, new Rectangle(0, 0, bmpPic.Width, bmpPic.Height), 0, 0, imgPic.Width, imgPic.Height, GraphicsUnit.Pixel, ia);
-            gfxPic.Dispose();
+                gfxPic.DrawImage(imgPic, new Rectangle(0, 0, bmpPic.Width, bmpPic.Height), 0, 0, imgPic.Width, imgPic.Height, GraphicsUnit.Pixel, ia);
+            }
 
             return bmpPic;
         }

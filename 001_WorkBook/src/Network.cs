@@ -37,26 +37,30 @@ namespace WorkBook
 
         public static void Mapdrive(string localname, string remotePath)
         {
-            Process p = new Process();
-            p.StartInfo.FileName = "net";
-            p.StartInfo.UseShellExecute = true;
-            p.StartInfo.CreateNoWindow = true;
-            p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            p.StartInfo.Arguments = "use " + QuoteArgument(localname) + " " + QuoteArgument(remotePath);
-            p.Start();
-            p.WaitForExit();
+            using (Process p = new Process())
+            {
+                p.StartInfo.FileName = "net";
+                p.StartInfo.UseShellExecute = true;
+                p.StartInfo.CreateNoWindow = true;
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                p.StartInfo.Arguments = "use " + QuoteArgument(localname) + " " + QuoteArgument(remotePath);
+                p.Start();
+                p.WaitForExit();
+            }
         }
 
         public static void DeleteDrive(string localname)
         {
-            Process p = new Process();
-            p.StartInfo.FileName = "net";
-            p.StartInfo.UseShellExecute = true;
-            p.StartInfo.CreateNoWindow = true;
-            p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            p.StartInfo.Arguments = "use " + QuoteArgument(localname) + " /delete";
-            p.Start();
-            p.WaitForExit();
+            using (Process p = new Process())
+            {
+                p.StartInfo.FileName = "net";
+                p.StartInfo.UseShellExecute = true;
+                p.StartInfo.CreateNoWindow = true;
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                p.StartInfo.Arguments = "use " + QuoteArgument(localname) + " /delete";
+                p.Start();
+                p.WaitForExit();
+            }
         }
 
         private static string QuoteArgument(string value)

@@ -43,7 +43,9 @@ namespace WorkBook
             
             // DLL All network deployment
             NameValueCollection col = new NameValueCollection();
-            if (ApplicationDeployment.IsNetworkDeployed)
+            // Started from a shortcut rather than by URL, a network deployed program has no
+            // activation URI and so no query arguments.
+            if (ApplicationDeployment.IsNetworkDeployed && ApplicationDeployment.CurrentDeployment.ActivationUri != null)
             {
                 string query = ApplicationDeployment.CurrentDeployment.ActivationUri.Query;
                 col = HttpUtility.ParseQueryString(query);
@@ -68,7 +70,9 @@ namespace WorkBook
 
             // DLL All network deployment
             NameValueCollection col = new NameValueCollection();
-            if (ApplicationDeployment.IsNetworkDeployed)
+            // Started from a shortcut rather than by URL, a network deployed program has no
+            // activation URI and so no query arguments.
+            if (ApplicationDeployment.IsNetworkDeployed && ApplicationDeployment.CurrentDeployment.ActivationUri != null)
             {
                 string query = ApplicationDeployment.CurrentDeployment.ActivationUri.Query;
                 col = HttpUtility.ParseQueryString(query);

@@ -211,7 +211,10 @@ namespace WorkBook.Update6 {
 		private void UpdateBackendVersionList() {
 			this.comboNewBackendVersion.Text = "Loading.....";
 
-			this.bgWorkerUpdateBackendVersionList.RunWorkerAsync();
+			// A list still loading from an earlier tick fills the combo when it completes.
+			if (!this.bgWorkerUpdateBackendVersionList.IsBusy) {
+				this.bgWorkerUpdateBackendVersionList.RunWorkerAsync();
+			}
 		}
 
 		private void exitToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -312,9 +315,11 @@ namespace WorkBook.Update6 {
 
 		private void clearLogToolStripMenuItem_Click(object sender, EventArgs e) {
 			if (System.Windows.Forms.MessageBox.Show("Are you sure you wish to clear the log?", this.Text, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes) {
-				// The writer is closed before the delete because the file is held open by it. The
-				// next Log call recreates the file.
-				this.LogStreamWriter.Dispose();
+				// The writer, open unless nothing was logged since the last clear, is closed before
+				// the delete because the file is held open by it. The next Log call recreates the file.
+				if (this.LogStreamWriter != null) {
+					this.LogStreamWriter.Dispose();
+				}
 				this.LogStreamWriter = null;
 
 				File.Delete(Path.Combine(Path.GetDirectoryName(Application.StartupPath), "wbLog.txt"));
@@ -350,10 +355,9 @@ namespace WorkBook.Update6 {
 			this.UpdateWrapper.NewWebAccessPath = this.textNewWebAccessPath.Text;
 
 			// When UseLocalDataFiles is off, the local data properties are not touched, so values
-			// from an earlier run on this wrapper stay set.
+			// from an earlier run on this wrapper stay set but are not used.
+			this.UpdateWrapper.UseLocalDataFiles = Settings.Default.UseLocalDataFiles;
 			if (Settings.Default.UseLocalDataFiles) {
-				this.UpdateWrapper.UseLocalDataFiles = true;
-
 				this.UpdateWrapper.LocalDataFrontend = Settings.Default.LocalDataFrontendPath;
 				this.UpdateWrapper.LocalDataPatchData = Settings.Default.LocalDataPatchPath;
 				this.UpdateWrapper.LocalDataSilverlight = Settings.Default.LocalDataSilverlightPath;

@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Text;
 using ADODB;
 using ADOX;
+using DataTypeEnum = ADOX.DataTypeEnum;
 using System.IO;
 
 using WorkBook.SQL;
@@ -47,7 +48,7 @@ namespace WorkBook.Access
             _connection = new Connection();
             _catalog = new Catalog();
 
-            if (create)
+            if (create && !File.Exists(filename))
             {
                 _catalog.Create(string.Format("PROVIDER=Microsoft.Jet.OLEDB.4.0;DATA SOURCE={0};", filename));
                 _connection = (Connection)_catalog.ActiveConnection;
@@ -313,9 +314,11 @@ namespace WorkBook.Access
             // Link the remote table into Access
             LinkTable(fromSqlConnectionString, remoteTableName, tmpTable, false, false);
             // Copy the remote table the the local table
-            RunSqlCommandOnAccessDatabase(string.Format("SELECT * INTO {0} FROM {1}", localTableName, tmpTable));
+            bool copied = RunSqlCommandOnAccessDatabase(string.Format("SELECT * INTO {0} FROM {1}", localTableName, tmpTable));
             // Delete the remote table (the link)
             DeleteTable(tmpTable);
+            if (!copied)
+                throw new Exception(string.Format("Could not copy table: {0} to: {1}", remoteTableName, localTableName));
         }
         
         /// <summary>

@@ -42,7 +42,7 @@ namespace WorkBook.SQL
                         sb.Append("int");
                         break;
                     case "System.Int64":
-                        sb.Append("int");
+                        sb.Append("bigint");
                         break;
                     case "System.Int32":
                         sb.Append("int");
@@ -65,7 +65,28 @@ namespace WorkBook.SQL
                         sb.Append("bit");
                         break;
                     case "System.Decimal":
-                        sb.Append("decimal");
+                        // A currency column has no scale of its own (255) and keeps its four
+                        // decimals as money.
+                        if (Convert.ToInt32(row[SchemaTableColumn.NumericScale]) == 255)
+                        {
+                            sb.Append("money");
+                        }
+                        else
+                        {
+                            sb.Append(string.Format("decimal({0},{1})", row[SchemaTableColumn.NumericPrecision], row[SchemaTableColumn.NumericScale]));
+                        }
+                        break;
+                    case "System.Double":
+                        sb.Append("float");
+                        break;
+                    case "System.Single":
+                        sb.Append("real");
+                        break;
+                    case "System.Guid":
+                        sb.Append("uniqueidentifier");
+                        break;
+                    case "System.Byte[]":
+                        sb.Append("varbinary(MAX)");
                         break;
                     case "System.Byte":
                         sb.Append("int");
@@ -145,7 +166,8 @@ namespace WorkBook.SQL
             sqlCommand.CommandText = string.Format(@"SELECT dbo.syscomments.text AS ObjectCode
                                                      FROM dbo.sysobjects 
                                                      INNER JOIN dbo.syscomments ON dbo.sysobjects.id = dbo.syscomments.id
-                                                     WHERE dbo.sysobjects.xtype = '{0}' AND dbo.sysobjects.name = @objectName", Enum.GetName(typeof(ObjectType), objectType));
+                                                     WHERE dbo.sysobjects.xtype = '{0}' AND dbo.sysobjects.name = @objectName
+                                                     ORDER BY dbo.syscomments.colid", Enum.GetName(typeof(ObjectType), objectType));
             sqlCommand.Parameters.Clear();
             sqlCommand.Parameters.AddWithValue("@objectName", (object)objectName ?? string.Empty);
             string creatScript = string.Empty;

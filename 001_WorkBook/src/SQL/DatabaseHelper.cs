@@ -147,9 +147,10 @@ namespace WorkBook.SQL
         public void RunSQLCode(string sqlCode)
         {
             // Batches are split only on "GO" followed by CRLF, so a script with LF-only line
-            // endings runs as a single batch. Each part runs in order on the same connection.
+            // endings runs as a single batch. Each part that holds more than white space, so not
+            // the one after a closing GO, runs in order on the same connection.
             string[] cmd = Regex.Split(sqlCode, "GO\r\n");
-            foreach (string command in cmd)
+            foreach (string command in cmd.Where(x => !string.IsNullOrWhiteSpace(x)))
             {
                 using (SqlCommand sc = CreateSQLCommand())
                 {
@@ -162,7 +163,7 @@ namespace WorkBook.SQL
         {
             object retVal = null;
             string[] cmd = Regex.Split(sqlCode, "GO\r\n");
-            foreach (string command in cmd)
+            foreach (string command in cmd.Where(x => !string.IsNullOrWhiteSpace(x)))
             {
                 using (SqlCommand sc = CreateSQLCommand())
                 {
@@ -177,7 +178,7 @@ namespace WorkBook.SQL
         {
             object resultObject = null;
             string[] cmd = Regex.Split(sqlCode, "GO\r\n");
-            foreach (string command in cmd)
+            foreach (string command in cmd.Where(x => !string.IsNullOrWhiteSpace(x)))
             {
                 using (SqlCommand sc = CreateSQLCommand())
                 {

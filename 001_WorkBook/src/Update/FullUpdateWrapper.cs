@@ -307,15 +307,15 @@ namespace WorkBook.Update
 
                 cmd.CommandText = string.Format("EXEC UTL_RenameDB '{0}', '{1}'", SqlLiteral(sqlCon.Database), SqlLiteral(this.OldDBName));
                 cmd.ExecuteNonQuery();
+                // Set as soon as the original is renamed; from here on a failure, the CREATE
+                // below included, makes RunWorkerCompleted drop the temp database and rename
+                // OldDBName back to the original name.
+                this.TempDBCreated = true;
 
                 this.bgWorkerUpdate.ReportProgress(0, "Create new Database");
                 cmd.CommandText = string.Format("CREATE Database {0}", SqlIdentifier(this.TempDBName));
                 cmd.ExecuteNonQuery();
             }
-            // Set only after the rename and CREATE both succeed; from here on a failure makes
-            // RunWorkerCompleted drop the temp database and rename OldDBName back to the original
-            // name.
-            this.TempDBCreated = true;
 
             SqlConnectionString newSqlCon = new SqlConnectionString(sqlCon.ConnectionString);
             newSqlCon.Database = this.TempDBName;
@@ -521,7 +521,7 @@ namespace WorkBook.Update
                 using (SqlConnection cnn = new SqlConnection(sqlCon.ConnectionString))
                 {
                     cnn.Open();
-                    string sql = "SELECT * FROM tmpUpdateProgress WHERE RecId > {0}";
+                    string sql = "SELECT * FROM tmpUpdateProgress WHERE RecId > {0} ORDER BY RecId";
                     SqlCommand cmd = cnn.CreateCommand();
                     int LastReceivedRecId = 0;
                     // Polling ends only on cancellation; both the success path and the error path

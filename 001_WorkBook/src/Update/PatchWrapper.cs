@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.OleDb;
 using System.Text.RegularExpressions;
 using System.Data.SqlClient;
@@ -107,7 +108,8 @@ namespace WorkBook.Update
                     {
                         try
                         {
-                            foreach (string str in Regex.Split(wbp.SqlCode, "GO\r\n"))
+                            // A patch without SQL, or the empty part after a closing GO, runs nothing.
+                            foreach (string str in Regex.Split(wbp.SqlCode ?? string.Empty, "GO\r\n").Where(x => !string.IsNullOrWhiteSpace(x)))
                             {
                                 com.CommandText = str;
                                 com.ExecuteNonQuery();
