@@ -7,28 +7,28 @@ namespace WorkBook
     {
         public static void UnZip(string fileName, string OutputDirectory)
         {
-            FastZip Test1 = new FastZip();
-            Test1.ExtractZip(fileName, OutputDirectory, string.Empty);
+            FastZip zip = new FastZip();
+            zip.ExtractZip(fileName, OutputDirectory, string.Empty);
         }
 
         public static void AddFileToZip(string fileName, string zipName)
         {
-            ZipFile Test1;
+            ZipFile zipFile;
 
             if (File.Exists(zipName))
-                Test1 = new ZipFile(zipName);
+                zipFile = new ZipFile(zipName);
             else
-                Test1 = ZipFile.Create(zipName);
+                zipFile = ZipFile.Create(zipName);
 
-            using (Test1)
+            using (zipFile)
             {
-                Test1.BeginUpdate();
+                zipFile.BeginUpdate();
 
-                Test1.Add(fileName, Path.GetFileName(fileName));
+                zipFile.Add(fileName, Path.GetFileName(fileName));
 
-                Test1.CommitUpdate();
+                zipFile.CommitUpdate();
 
-                Test1.Close();
+                zipFile.Close();
             }
         }
 

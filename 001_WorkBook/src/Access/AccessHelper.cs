@@ -97,7 +97,7 @@ namespace WorkBook.Access
                 StringBuilder sb = new StringBuilder();
                 sb.Append(string.Format("ALTER TABLE [{0}] ADD CONSTRAINT [pk_view_{0}] PRIMARY KEY (", table.Name));
                 bool First = true;
-                bool aviable = true;
+                bool noKeyColumns = true;
 
                 foreach (ADOX.Column item in table.Columns)
                 {
@@ -115,13 +115,13 @@ namespace WorkBook.Access
                         else
                         {
                             First = false;
-                            aviable = false;
+                            noKeyColumns = false;
                         }
                         sb.Append(string.Format("[{0}]", item.Name));
                     }
                 }
                 sb.Append(")");
-                if (!aviable)
+                if (!noKeyColumns)
                 {
                     object value;
                     _connection.Execute(sb.ToString(), out value, 0);

@@ -169,7 +169,7 @@ namespace WorkBook.SQL
                                                      WHERE dbo.sysobjects.xtype = '{0}' AND dbo.sysobjects.name = @objectName
                                                      ORDER BY dbo.syscomments.colid", Enum.GetName(typeof(ObjectType), objectType));
             sqlCommand.Parameters.Clear();
-            sqlCommand.Parameters.AddWithValue("@objectName", (object)objectName ?? string.Empty);
+            sqlCommand.Parameters.AddWithValue("@objectName", objectName ?? string.Empty);
             string creatScript = string.Empty;
             using (SqlDataReader reader = sqlCommand.ExecuteReader())
             {

@@ -128,7 +128,7 @@ namespace WorkBook.SQL
         {
             using (SqlCommand sc = new SqlCommand("select dbo.GetSysVal(@name)", sqlConnection))
             {
-                sc.Parameters.AddWithValue("@name", (object)name ?? string.Empty);
+                sc.Parameters.AddWithValue("@name", name ?? string.Empty);
                 // A NULL result from GetSysVal is returned as DBNull, which becomes an empty
                 // string.
                 return sc.ExecuteScalar().ToString();
@@ -139,8 +139,8 @@ namespace WorkBook.SQL
             using (SqlCommand sc = CreateSQLCommand())
             {
                 sc.CommandText = "update SysVariabler set Vaerdi = @value where VariableNavn = @name";
-                sc.Parameters.AddWithValue("@name", (object)name ?? string.Empty);
-                sc.Parameters.AddWithValue("@value", (object)value ?? string.Empty);
+                sc.Parameters.AddWithValue("@name", name ?? string.Empty);
+                sc.Parameters.AddWithValue("@value", value ?? string.Empty);
                 sc.ExecuteNonQuery();
             }
         }
@@ -223,8 +223,8 @@ namespace WorkBook.SQL
                                                             ELSE
                                                                 SET @Exists = 0
                                                             SELECT @Exists";
-                sc.Parameters.AddWithValue("@objectName", (object)objectName ?? string.Empty);
-                sc.Parameters.AddWithValue("@objectType", (object)objectType ?? string.Empty);
+                sc.Parameters.AddWithValue("@objectName", objectName ?? string.Empty);
+                sc.Parameters.AddWithValue("@objectType", objectType ?? string.Empty);
                 res = sc.ExecuteScalar();
             }
             // A NULL or missing result converts to false.

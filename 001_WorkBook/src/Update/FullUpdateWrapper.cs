@@ -137,7 +137,7 @@ namespace WorkBook.Update
                 {
                     this.OnProgressChanged(new ProgressChangedEventArgs(0, "A error occured, rolling back database"));
                     SqlConnectionString sqlCon = new SqlConnectionString(this.ConnectionString);
-                    string TempDB = sqlCon.Database;
+                    string OriginalDBName = sqlCon.Database;
                     // Drop and rename cannot run while connected to the databases involved, so the
                     // commands go through master.
                     sqlCon.Database = "master";
@@ -157,10 +157,9 @@ namespace WorkBook.Update
 
                         try
                         {
-                            // TempDB here is the name from the connection string, which is the
-                            // original database name, so this restores the database the caller
-                            // expects.
-                            dbHelper.RunSQLCode(string.Format("EXEC UTL_RenameDB '{0}', '{1}'", SqlLiteral(this.OldDBName), SqlLiteral(TempDB)));
+                            // The name from the connection string is the original database
+                            // name, so this restores the database the caller expects.
+                            dbHelper.RunSQLCode(string.Format("EXEC UTL_RenameDB '{0}', '{1}'", SqlLiteral(this.OldDBName), SqlLiteral(OriginalDBName)));
                         }
                         catch (Exception exp)
                         {

@@ -65,8 +65,8 @@ namespace WorkBook.Update
                 FileHandling.DeleteDirectoryWithContend(Path.Combine(Path.GetTempPath(), "Silverlight"));
                 Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Silverlight"));
                 
-                FastZip Test1 = new FastZip();
-                Test1.ExtractZip(path, Path.Combine(Path.GetTempPath(), "Silverlight"), string.Empty);
+                FastZip zip = new FastZip();
+                zip.ExtractZip(path, Path.Combine(Path.GetTempPath(), "Silverlight"), string.Empty);
                 FolderName = Path.Combine(Path.GetTempPath(), "Silverlight");
             }
             else

@@ -96,16 +96,16 @@ namespace WorkBook.Update
 
                         while (dr.Read())
                         {
-                            UpdatePackCheckProcudure release = new UpdatePackCheckProcudure();
-                            release.FromBuildNo = (int)dr["FromBuildNo"];
-                            release.ToBuildNo = (int)dr["ToBuildNo"];
-                            release.SPName = (string)dr["SpName"];
-                            release.SPCode = (dr["SpCode"] is DBNull) ? string.Empty : ((string)dr["SpCode"]);
-                            release.IsActive = (bool)dr["IsActive"];
-                            release.UpdateDate = (DateTime)dr["UpdateDate"];
-                            release.UpdateType = (int)dr["UpdateType"];
+                            UpdatePackCheckProcudure checkProcedure = new UpdatePackCheckProcudure();
+                            checkProcedure.FromBuildNo = (int)dr["FromBuildNo"];
+                            checkProcedure.ToBuildNo = (int)dr["ToBuildNo"];
+                            checkProcedure.SPName = (string)dr["SpName"];
+                            checkProcedure.SPCode = (dr["SpCode"] is DBNull) ? string.Empty : ((string)dr["SpCode"]);
+                            checkProcedure.IsActive = (bool)dr["IsActive"];
+                            checkProcedure.UpdateDate = (DateTime)dr["UpdateDate"];
+                            checkProcedure.UpdateType = (int)dr["UpdateType"];
 
-                            _UpdatePackCheckProcudureList.Add(release);
+                            _UpdatePackCheckProcudureList.Add(checkProcedure);
                         }
                         dr.Close();
                     }

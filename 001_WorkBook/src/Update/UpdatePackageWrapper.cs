@@ -47,8 +47,8 @@ namespace WorkBook.Update
         {
             if (isZip)
             {
-                FastZip Test1 = new FastZip();
-                Test1.ExtractZip(path, Path.GetTempPath(), string.Empty);
+                FastZip zip = new FastZip();
+                zip.ExtractZip(path, Path.GetTempPath(), string.Empty);
                 FileName = Path.Combine(Path.GetTempPath(), DefaultFileName);
             }
             else
@@ -73,7 +73,7 @@ namespace WorkBook.Update
                     using (OleDbCommand SqlCommand = Connection.CreateCommand())
                     {
                         SqlCommand.CommandText = "SELECT [SqlCODE] FROM [tmpReleasePackage] WHERE [ObjName] LIKE ?";
-                        SqlCommand.Parameters.AddWithValue("@ObjName", (object)ObjName ?? string.Empty);
+                        SqlCommand.Parameters.AddWithValue("@ObjName", ObjName ?? string.Empty);
                         return (string)SqlCommand.ExecuteScalar();
                     }
                 }
