@@ -13,7 +13,7 @@ namespace WorkBook.Tests
 {
     public class LibraryTests
     {
-        private static string TempFolder()
+        internal static string TempFolder()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(path);

@@ -61,18 +61,11 @@ namespace WorkBook.Tests
             return result;
         }
 
-        private static string TempFolder()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(path);
-            return path;
-        }
-
         [Fact]
         public void WebAccessAndSilverlightLandWithTheConnectionString()
         {
-            string webAccess = TempFolder();
-            string silverlight = TempFolder();
+            string webAccess = LibraryTests.TempFolder();
+            string silverlight = LibraryTests.TempFolder();
             FullUpdateWrapper wrapper = new FullUpdateWrapper();
             wrapper.ConnectionString = standIns.ConnectionString("wbdemo");
             wrapper.WebAccess = true;
@@ -101,7 +94,7 @@ namespace WorkBook.Tests
                 Assert.True(master.CreateDatabase("wbold"));
             using (DatabaseHelper helper = new DatabaseHelper(standIns.ConnectionString("wbold")))
                 helper.RunSQLCode("CREATE TABLE wbVersion (BuildNo int, BuildPatch int, UpdateDate datetime)\r\nGO\r\nINSERT INTO wbVersion VALUES (7000, 1, NULL)");
-            string webAccess = TempFolder();
+            string webAccess = LibraryTests.TempFolder();
             FullUpdateWrapper wrapper = new FullUpdateWrapper();
             wrapper.ConnectionString = standIns.ConnectionString("wbold");
             wrapper.WebAccess = true;

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml;
 using WorkBook.Update;
@@ -14,8 +13,7 @@ namespace WorkBook.Tests
         [Fact]
         public void LocalZipIsExtractedAndGetsTheConnectionString()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string folder = LibraryTests.TempFolder();
             File.WriteAllText(Path.Combine(folder, "web.config"), "<configuration><connectionStrings><add name=\"a\" connectionString=\"x\" /><add name=\"b\" connectionString=\"y\" /></connectionStrings></configuration>");
             File.WriteAllText(Path.Combine(folder, "default.aspx"), "page");
             string zip = Path.Combine(folder, "webaccess.zip");
